@@ -24,9 +24,8 @@ public class RayPan : MonoBehaviour {
 	void Update() {
 		if (Physics.Raycast(arCamera.transform.position, arCamera.transform.forward , out hit ,100.0f))
 		{
-			// DrawLine takes an end point, so passing forward draws to a point near the world
-			// origin, not along the ray.
-			Debug.DrawLine(arCamera.transform.position, arCamera.transform.forward, Color.red);
+			// DrawLine takes an end point: the ray's end, 100 units along forward.
+			Debug.DrawLine(arCamera.transform.position, arCamera.transform.position + arCamera.transform.forward * 100.0f, Color.red);
             if (hit.collider.gameObject.tag== "001")
             {
           

@@ -92,6 +92,7 @@ public class readJson : MonoBehaviour {
         AudioClip.clip = bundle.assetBundle.LoadAsset(name) as AudioClip;
         // Unload(false) frees the bundle but keeps the clip that was loaded from it in use.
         bundle.assetBundle.Unload(false);
+        bundle.Dispose();
 
 
 

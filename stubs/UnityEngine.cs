@@ -103,12 +103,15 @@ namespace UnityEngine
         }
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
         public readonly AssetBundle assetBundle;
 
         // Ready at once: a file:// address names a zip that stands for the bundle.
         public WWW(string url) { assetBundle = new AssetBundle { path = new Uri(url).LocalPath }; }
+
+        // No request is held open here: the zip is opened only while an asset loads.
+        public void Dispose() { }
     }
 
     public class AssetBundle
