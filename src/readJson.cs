@@ -112,7 +112,7 @@ public class readJson : MonoBehaviour {
 
         // The text file is a JSON object keyed by spot id, with Base64 UTF-8 strings as values.
         JsonData MyModel = JsonMapper.ToObject(txt.text);
-        shuoMing.text = Base64Decode(MyModel[Number].ValueAsString());
+        shuoMing.text = Base64Decode(MyModel[Number].ToString());
         // Ids start at 1, so "01" uses pic[0]; pic needs one sprite for each id.
         imagePic.overrideSprite = pic[System.Convert.ToInt32(Number) - 1];
     }

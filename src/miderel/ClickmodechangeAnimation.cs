@@ -160,7 +160,7 @@ namespace miderel
                             // Indexes the introduction file by position; the tag number and the
                             // index do not match one to one (zhaojun01 reads 3, zhaojun02 reads
                             // 1).
-                            shuoMing.text = Base64Decode(MyModel[3].ValueAsString());
+                            shuoMing.text = Base64Decode(MyModel[3].ToString());
                         }
                         if (hitInfo.collider.gameObject.tag == "zhaojun02")
                         {
@@ -169,7 +169,7 @@ namespace miderel
                             foodCanvas.SetActive(true);
                             //V  将字符串解析为JsonData对象
                             JsonData MyModel = JsonMapper.ToObject(txt.text);
-                            shuoMing.text = Base64Decode(MyModel[1].ValueAsString());
+                            shuoMing.text = Base64Decode(MyModel[1].ToString());
                         }
 
                         if (hitInfo.collider.gameObject.tag == "zhaojun03")
@@ -179,7 +179,7 @@ namespace miderel
                             foodCanvas.SetActive(true);
                             //V  将字符串解析为JsonData对象
                             JsonData MyModel = JsonMapper.ToObject(txt.text);
-                            shuoMing.text = Base64Decode(MyModel[2].ValueAsString());
+                            shuoMing.text = Base64Decode(MyModel[2].ToString());
                         }
 
                         if (hitInfo.collider.gameObject.tag == "zhaojun04")
@@ -189,7 +189,7 @@ namespace miderel
                             foodCanvas.SetActive(true);
                             //V  将字符串解析为JsonData对象
                             JsonData MyModel = JsonMapper.ToObject(txt.text);
-                            shuoMing.text = Base64Decode(MyModel[4].ValueAsString());
+                            shuoMing.text = Base64Decode(MyModel[4].ToString());
                         }
 
                         if (hitInfo.collider.gameObject.tag == "zhaojun05")
@@ -199,7 +199,7 @@ namespace miderel
                             foodCanvas.SetActive(true);
                             //V  将字符串解析为JsonData对象
                             JsonData MyModel = JsonMapper.ToObject(txt.text);
-                            shuoMing.text = Base64Decode(MyModel[5].ValueAsString());
+                            shuoMing.text = Base64Decode(MyModel[5].ToString());
                         }
 
                         if (hitInfo.collider.gameObject.tag == "zhaojun06")
@@ -209,7 +209,7 @@ namespace miderel
                             foodCanvas.SetActive(true);
                             //V  将字符串解析为JsonData对象
                             JsonData MyModel = JsonMapper.ToObject(txt.text);
-                            shuoMing.text = Base64Decode(MyModel[6].ValueAsString());
+                            shuoMing.text = Base64Decode(MyModel[6].ToString());
                         }
                     }
                 }
