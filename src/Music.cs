@@ -165,26 +165,17 @@ public class audio : MonoBehaviour
 
         if (Input.GetMouseButtonDown(0))
         {
-            Ray myRay = Camera.main.ScreenPointToRay(Input.mousePosition);
+            // Pressing on the slider pauses the audio so the position does not move while it is
+            // being dragged.
+            if (EventSystem.current.currentSelectedGameObject != null && EventSystem.current.currentSelectedGameObject.name == "Slider")
             {
-                // Pressing on the slider pauses the audio so the position does not move while it
-                // is being dragged.
-                if (EventSystem.current.currentSelectedGameObject != null && EventSystem.current.currentSelectedGameObject.name == "Slider")
-                {
-                    audiofile.Pause();
-
-                }
+                audiofile.Pause();
 
             }
         }
 
         if (Input.GetMouseButtonUp(0))
         {
-            Ray myRay = Camera.main.ScreenPointToRay(Input.mousePosition);
-
-            RaycastHit hitInfo;
-
-
             if (EventSystem.current.currentSelectedGameObject != null && EventSystem.current.currentSelectedGameObject.name == "Slider")
             {
                 // On release the audio restarts at the fraction chosen on the slider, e.g. 0.5 of
