@@ -11,7 +11,7 @@ public class readJson : MonoBehaviour {
 
 
 
-    //第一步:从本地txt文件里面读取数据集
+    //从本地txt文件里面读取数据集
     private TextAsset txt;
 
     public Sprite[] pic;
@@ -22,7 +22,7 @@ public class readJson : MonoBehaviour {
     public Image imagePic;
 
     /// <summary>
-    /// h is not used in the shown code.
+    /// h is not used.
     /// </summary>
     private static Dictionary<string, int> h;
     void Start () {

@@ -153,9 +153,9 @@ namespace miderel
                         if (hitInfo.collider.gameObject.tag == "zhaojun01")
                         {
 
-                            //1.读取数据集
+                            //读取数据集
                             foodCanvas.SetActive(true);
-                            //V  将字符串解析为JsonData对象
+                            //将字符串解析为JsonData对象
                             JsonData MyModel = JsonMapper.ToObject(txt.text);
                             // Indexes the introduction file by position; the tag number and the
                             // index do not match one to one (zhaojun01 reads 3, zhaojun02 reads
@@ -165,9 +165,9 @@ namespace miderel
                         if (hitInfo.collider.gameObject.tag == "zhaojun02")
                         {
 
-                            //1.读取数据集
+                            //读取数据集
                             foodCanvas.SetActive(true);
-                            //V  将字符串解析为JsonData对象
+                            //将字符串解析为JsonData对象
                             JsonData MyModel = JsonMapper.ToObject(txt.text);
                             shuoMing.text = Base64Decode(MyModel[1].ToString());
                         }
@@ -175,9 +175,9 @@ namespace miderel
                         if (hitInfo.collider.gameObject.tag == "zhaojun03")
                         {
 
-                            //1.读取数据集
+                            //读取数据集
                             foodCanvas.SetActive(true);
-                            //V  将字符串解析为JsonData对象
+                            //将字符串解析为JsonData对象
                             JsonData MyModel = JsonMapper.ToObject(txt.text);
                             shuoMing.text = Base64Decode(MyModel[2].ToString());
                         }
@@ -185,9 +185,9 @@ namespace miderel
                         if (hitInfo.collider.gameObject.tag == "zhaojun04")
                         {
 
-                            //1.读取数据集
+                            //读取数据集
                             foodCanvas.SetActive(true);
-                            //V  将字符串解析为JsonData对象
+                            //将字符串解析为JsonData对象
                             JsonData MyModel = JsonMapper.ToObject(txt.text);
                             shuoMing.text = Base64Decode(MyModel[4].ToString());
                         }
@@ -195,9 +195,9 @@ namespace miderel
                         if (hitInfo.collider.gameObject.tag == "zhaojun05")
                         {
 
-                            //1.读取数据集
+                            //读取数据集
                             foodCanvas.SetActive(true);
-                            //V  将字符串解析为JsonData对象
+                            //将字符串解析为JsonData对象
                             JsonData MyModel = JsonMapper.ToObject(txt.text);
                             shuoMing.text = Base64Decode(MyModel[5].ToString());
                         }
@@ -205,9 +205,9 @@ namespace miderel
                         if (hitInfo.collider.gameObject.tag == "zhaojun06")
                         {
 
-                            //1.读取数据集
+                            //读取数据集
                             foodCanvas.SetActive(true);
-                            //V  将字符串解析为JsonData对象
+                            //将字符串解析为JsonData对象
                             JsonData MyModel = JsonMapper.ToObject(txt.text);
                             shuoMing.text = Base64Decode(MyModel[6].ToString());
                         }
