@@ -9,9 +9,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job of the plan through the example's scenes and commands, as a user types them.
+/// Each feature through the example's scenes and commands, as a user types them.
 /// </summary>
-public class JobTests
+public class FeatureTests
 {
     static StringWriter screen;
     static readonly string[] menuItems = { "button1", "button2", "button3", "button4" };
